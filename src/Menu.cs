@@ -169,7 +169,7 @@ public class Menu : MonoBehaviour {
 		
 		// Child 0 of levelList is skipped, so level i maps to child i; levels past currentLevel
 		// are locked and show no number or stars.
-		for (int i = 1; i  < info.maxLevel; i++) {
+		for (int i = 1; i  <= info.maxLevel; i++) {
 			if (i <= info.currentLevel) {
 				// A stored value of 0 hides the star image; 1 to 3 pick the matching sprite.
 				if (PlayerPrefs.GetInt ("Level " + i) == 0) {

@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace Example
+{
+    // Turns typed lines into the engine's input and frames, and prints what would be on screen.
+    public class Shell
+    {
+        public bool ended;
+
+        public Shell()
+        {
+            Scenes.Register();
+            Host.LoadScene(0);
+            Host.Frame();
+        }
+
+        public string Run(string line)
+        {
+            int comment = line.IndexOf('#');
+            string[] words = (comment >= 0 ? line.Substring(0, comment) : line).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                return "";
+            }
+            string rest = string.Join(" ", words, 1, words.Length - 1);
+            switch (words[0])
+            {
+                case "wait":
+                    return Wait(rest);
+                case "click":
+                    return Click(rest);
+                case "press":
+                    return Wired(Scenes.presses, rest);
+                case "release":
+                    return Wired(Scenes.releases, rest);
+                case "keydown":
+                case "keyup":
+                    if (!Enum.TryParse(rest, true, out KeyCode key))
+                    {
+                        return "unknown key: " + rest + " (A, D or Space)\n";
+                    }
+                    Input.SetKey(key, words[0] == "keydown");
+                    return "";
+                case "touch":
+                    return Touch(words);
+                case "ad":
+                    if (!Advertisement.isShowing)
+                    {
+                        return "no ad is on show\n";
+                    }
+                    if (!Enum.TryParse(rest, true, out ShowResult result))
+                    {
+                        return "unknown outcome: " + rest + " (finished, skipped or failed)\n";
+                    }
+                    Advertisement.Finish(result);
+                    return "";
+                case "show":
+                    return Show(rest);
+                case "quit":
+                    ended = true;
+                    return "";
+                default:
+                    return "unknown command: " + words[0] + "\n";
+            }
+        }
+
+        // 60 frames a second, also while the game is paused.
+        string Wait(string seconds)
+        {
+            if (!float.TryParse(seconds, NumberStyles.Float, CultureInfo.InvariantCulture, out float s) || s < 0)
+            {
+                return "wait takes seconds, such as: wait 1.5\n";
+            }
+            for (int frame = (int)Math.Round(s * 60); frame > 0 && !ended; frame--)
+            {
+                Host.Frame();
+                ended = Application.quitRequested;
+            }
+            return "";
+        }
+
+        string Click(string name)
+        {
+            GameObject go = GameObject.Find(name);
+            Button button = go ? go.GetComponent<Button>() : null;
+            if (!button || !button.enabled || !button.interactable || !Scenes.clicks.ContainsKey(go))
+            {
+                return name + " cannot be clicked\n";
+            }
+            Scenes.clicks[go]();
+            return "";
+        }
+
+        static string Wired(Dictionary<GameObject, Action> calls, string name)
+        {
+            GameObject go = GameObject.Find(name);
+            if (!go || !calls.ContainsKey(go))
+            {
+                return name + " cannot be pressed\n";
+            }
+            calls[go]();
+            return "";
+        }
+
+        static string Touch(string[] words)
+        {
+            GameObject pad = GameObject.Find("TouchPad");
+            Vector2 at = Vector2.zero;
+            bool hasPoint = words.Length == 4 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out at.x)
+                && float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out at.y);
+            if (!pad)
+            {
+                return "there is no joystick on screen\n";
+            }
+            TouchPad touchPad = pad.GetComponent<TouchPad>();
+            PointerEventData data = new PointerEventData { pointerId = 0, position = at };
+            if (words.Length == 2 && words[1] == "up")
+            {
+                touchPad.OnPointerUp(data);
+            }
+            else if (hasPoint && words[1] == "down")
+            {
+                touchPad.OnPointerDown(data);
+            }
+            else if (hasPoint && words[1] == "drag")
+            {
+                touchPad.OnDrag(data);
+            }
+            else
+            {
+                return "touch takes: down X Y, drag X Y or up\n";
+            }
+            return "";
+        }
+
+        string Show(string name)
+        {
+            StringBuilder text = new StringBuilder();
+            text.Append("scene ").Append(SceneManager.GetActiveScene().buildIndex).Append('\n');
+            if (name.Length > 0)
+            {
+                GameObject go = GameObject.Find(name);
+                if (!go)
+                {
+                    return name + " is not on screen\n";
+                }
+                Describe(go, 0, text);
+            }
+            else
+            {
+                foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+                {
+                    if (root.activeSelf)
+                    {
+                        Describe(root, 0, text);
+                    }
+                }
+            }
+            text.Append("sounds: ").Append(string.Join(", ", AudioSource.played)).Append('\n');
+            AudioSource.played.Clear();
+            return text.ToString();
+        }
+
+        static void Describe(GameObject go, int depth, StringBuilder text)
+        {
+            Vector3 p = go.transform.position;
+            text.Append(' ', depth * 2).Append(go.name).Append(string.Format(CultureInfo.InvariantCulture, " ({0:0.##}, {1:0.##})", p.x, p.y));
+            Text label = go.GetComponent<Text>();
+            if (label && label.enabled)
+            {
+                text.Append(" text \"").Append(label.text).Append('"');
+            }
+            Image image = go.GetComponent<Image>();
+            if (image && image.enabled)
+            {
+                text.Append(" image ").Append(image.sprite ? image.sprite.name : "blank").Append(" alpha ").Append(image.alpha.ToString(CultureInfo.InvariantCulture));
+            }
+            Renderer renderer = go.GetComponent<Renderer>();
+            if (renderer && renderer.enabled)
+            {
+                text.Append(" draws ").Append(renderer.sharedMaterial ? renderer.sharedMaterial.name : "nothing");
+            }
+            Button button = go.GetComponent<Button>();
+            if (button)
+            {
+                text.Append(!button.enabled ? " button off" : button.interactable ? " button" : " button locked");
+            }
+            Animator animator = go.GetComponent<Animator>();
+            if (animator && animator.enabled && animator.state != null)
+            {
+                text.Append(" animator ").Append(animator.state);
+            }
+            Camera camera = go.GetComponent<Camera>();
+            if (camera && camera == Camera.main)
+            {
+                text.Append(" background ").Append(camera.backgroundColor);
+            }
+            text.Append('\n');
+            for (int i = 0; i < go.transform.childCount; i++)
+            {
+                GameObject child = go.transform.GetChild(i).gameObject;
+                if (child.activeSelf)
+                {
+                    Describe(child, depth + 1, text);
+                }
+            }
+        }
+    }
+}
