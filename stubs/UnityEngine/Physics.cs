@@ -28,7 +28,8 @@ namespace UnityEngine
             return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) / 2;
         }
 
-        internal bool hasBody
+        // The Rigidbody on this object or the nearest parent.
+        internal Rigidbody body
         {
             get
             {
@@ -36,10 +37,10 @@ namespace UnityEngine
                 {
                     if (t.GetComponent<Rigidbody>())
                     {
-                        return true;
+                        return t.GetComponent<Rigidbody>();
                     }
                 }
-                return false;
+                return null;
             }
         }
     }
@@ -162,8 +163,10 @@ namespace UnityEngine
             {
                 for (int j = i + 1; j < all.Count; j++)
                 {
+                    // Colliders of one body never meet.
                     Collider a = all[i], b = all[j];
-                    if ((a.hasBody || b.hasBody) && !ignored.Contains((a, b)) && Overlap(a, b))
+                    Rigidbody bodyA = a.body, bodyB = b.body;
+                    if ((bodyA || bodyB) && bodyA != bodyB && !ignored.Contains((a, b)) && Overlap(a, b))
                     {
                         now.Add((a, b));
                         order.Add((a, b));
