@@ -22,7 +22,20 @@ namespace Example
             Host.Frame();
         }
 
+        // An input command runs in a frame, as the engine handles input within one: the rest of
+        // that frame runs after it.
         public string Run(string line)
+        {
+            string said = Command(line);
+            string[] input = { "click", "press", "release", "touch", "ad" };
+            if (said.Length == 0 && !ended && System.Array.IndexOf(input, line.Trim().Split(' ')[0]) >= 0)
+            {
+                Frames(1);
+            }
+            return said;
+        }
+
+        string Command(string line)
         {
             int comment = line.IndexOf('#');
             string[] words = (comment >= 0 ? line.Substring(0, comment) : line).Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -79,12 +92,17 @@ namespace Example
             {
                 return "wait takes seconds, such as: wait 1.5\n";
             }
-            for (int frame = (int)Math.Round(s * 60); frame > 0 && !ended; frame--)
+            Frames((int)Math.Round(s * 60));
+            return "";
+        }
+
+        void Frames(int count)
+        {
+            for (; count > 0 && !ended; count--)
             {
                 Host.Frame();
                 ended = Application.quitRequested;
             }
-            return "";
         }
 
         string Click(string name)

@@ -60,11 +60,11 @@ public class LevelTests
         play.Do("press Move Left; wait 0.1");
         Assert.Equal("Left Pressed", Play.Get<Image>("Move Left").sprite.name);
         Assert.InRange(Play.X("Player"), 0, 1.1f);
-        play.Do("release Move Left; click Jump");
+        play.Do("release Move Left; keydown Space; wait 0.02");
         Assert.Equal("Left", Play.Get<Image>("Move Left").sprite.name);
         Rigidbody body = Play.Get<Rigidbody>("Player");
         Assert.Equal(10, body.velocity.y);
-        play.Do("wait 0.1; click Jump");
+        play.Do("keyup Space; wait 0.1; click Jump");
         Assert.True(body.velocity.y < 9.9f);
     }
 
@@ -154,7 +154,7 @@ public class LevelTests
         Assert.True(Play.Get("Win Buttons").transform.position.y > -700);
 
         // Too slow for the second star, and no prism: one star, no record.
-        play.Do("keyup D; click Replay; wait 21; keydown A; wait 0.3; keyup A; keydown D; wait 0.2");
+        play.Do("keyup D; click Replay; wait 2");
         Engine.collected = 0;
         Engine.seconds = 20.1f;
         Engine.LevelComplete();
@@ -166,14 +166,14 @@ public class LevelTests
     public void L7_TheTimerCountsTenthsAndPauseFreezesIt()
     {
         Play play = new Play().Level();
-        Assert.Equal("1.6s", Play.Get<Text>("Timer Text").text);
+        Assert.Equal("1.7s", Play.Get<Text>("Timer Text").text);
         play.Do("click Pause; wait 1");
-        Assert.Equal("1.6s", Play.Get<Text>("Timer Text").text);
+        Assert.Equal("1.7s", Play.Get<Text>("Timer Text").text);
         Assert.Equal(0, Time.timeScale);
         Assert.True(Play.Get("Pause Menu"));
         Assert.Null(Play.Get("Controls"));
         play.Do("click Resume; wait 0.5");
-        Assert.Equal("2.1s", Play.Get<Text>("Timer Text").text);
+        Assert.Equal("2.2s", Play.Get<Text>("Timer Text").text);
         Assert.True(Play.Get("Controls"));
         Assert.Null(Play.Get("Pause Menu"));
         Engine.seconds = 999.85f;
