@@ -43,11 +43,6 @@ namespace Example
             return go;
         }
 
-        static T With<T>(GameObject go) where T : Component
-        {
-            return go.AddComponent<T>();
-        }
-
         static Collider Box(GameObject go, bool trigger)
         {
             Collider box = go.AddComponent<Collider>();

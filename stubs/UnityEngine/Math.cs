@@ -81,7 +81,6 @@ namespace UnityEngine
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
         public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? new Vector2(x / m, y / m) : zero; } }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 
@@ -137,12 +136,12 @@ namespace UnityEngine
         }
 
         // Rotation by z, then x, then y degrees, the engine's order.
-        public static Quaternion Euler(Vector3 euler)
+        internal static Quaternion Euler(Vector3 euler)
         {
             return AngleAxis(euler.y, Vector3.up) * AngleAxis(euler.x, new Vector3(1, 0, 0)) * AngleAxis(euler.z, Vector3.forward);
         }
 
-        public static Quaternion LookRotation(Vector3 forward)
+        internal static Quaternion LookRotation(Vector3 forward)
         {
             Vector3 f = forward.normalized;
             Vector3 r = Vector3.Cross(Vector3.up, f).normalized;
@@ -213,7 +212,7 @@ namespace UnityEngine
         // Halves round to the even number, as System.Math does.
         public static float Round(float f) { return (float)Math.Round(f); }
 
-        public static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
+        internal static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
 
         public static float PingPong(float t, float length)
         {
