@@ -134,6 +134,16 @@ public class MenuTests
     }
 
     [Fact]
+    public void UnknownOrImpossibleCommandsSayWhyAndTheGameGoesOn()
+    {
+        Play play = new Play();
+        string said = play.Do("jump; keydown Q; ad finished; touch down 1 2; show Nothing; wait soon; click Logo; # a comment");
+        Assert.Equal("unknown command: jump\nunknown key: Q (A, D or Space)\nno ad is on show\nthere is no joystick on screen\n"
+            + "Nothing is not on screen\nwait takes seconds, such as: wait 1.5\nLogo cannot be clicked\n", said);
+        Assert.False(play.shell.ended);
+    }
+
+    [Fact]
     public void S1_ProgressWrittenInOneRunIsThereInTheNext()
     {
         string prefs = Path.GetTempFileName();
