@@ -66,12 +66,12 @@ namespace Example
             Label("Restart Tooltip", canvas, 900, 1700, "STUCK? RESTART");
 
             GameObject controlsUi = Ui("Controls", canvas, 0, 0);
-            Picture("Move Left", controlsUi, 150, 150, "Left");
-            Picture("Move Right", controlsUi, 400, 150, "Right");
-            presses[GameObject.Find("Move Left")] = controls.MoveLeft;
-            presses[GameObject.Find("Move Right")] = controls.MoveRight;
-            releases[GameObject.Find("Move Left")] = controls.MoveOver;
-            releases[GameObject.Find("Move Right")] = controls.MoveOver;
+            GameObject left = Picture("Move Left", controlsUi, 150, 150, "Left").gameObject;
+            GameObject right = Picture("Move Right", controlsUi, 400, 150, "Right").gameObject;
+            presses[left] = controls.MoveLeft;
+            presses[right] = controls.MoveRight;
+            releases[left] = controls.MoveOver;
+            releases[right] = controls.MoveOver;
             Button("Jump", controlsUi, 930, 150, controls.Jump);
             Button("Pause", controlsUi, 980, 1850, engine.Pause);
             GameObject pad = Ui("TouchPad", controlsUi, 270, 960);

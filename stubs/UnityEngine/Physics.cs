@@ -35,9 +35,10 @@ namespace UnityEngine
             {
                 for (Transform t = transform; t != null; t = t.parent)
                 {
-                    if (t.GetComponent<Rigidbody>())
+                    Rigidbody found = t.GetComponent<Rigidbody>();
+                    if (found)
                     {
-                        return t.GetComponent<Rigidbody>();
+                        return found;
                     }
                 }
                 return null;
