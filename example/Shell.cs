@@ -191,6 +191,11 @@ namespace Example
         {
             Vector3 p = go.transform.position;
             text.Append(' ', depth * 2).Append(go.name).Append(string.Format(CultureInfo.InvariantCulture, " ({0:0.##}, {1:0.##})", p.x, p.y));
+            Quaternion r = go.transform.rotation;
+            if (r.x != 0 || r.y != 0 || r.z != 0 || r.w != 1)
+            {
+                text.Append(string.Format(CultureInfo.InvariantCulture, " rotation ({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", r.x, r.y, r.z, r.w));
+            }
             Text label = go.GetComponent<Text>();
             if (label && label.enabled)
             {
@@ -205,6 +210,11 @@ namespace Example
             if (renderer && renderer.enabled)
             {
                 text.Append(" draws ").Append(renderer.sharedMaterial ? renderer.sharedMaterial.name : "nothing");
+                Vector2 offset = renderer.sharedMaterial ? renderer.sharedMaterial.mainTextureOffset : Vector2.zero;
+                if (offset.x != 0 || offset.y != 0)
+                {
+                    text.Append(string.Format(CultureInfo.InvariantCulture, " offset ({0:0.##}, {1:0.##})", offset.x, offset.y));
+                }
             }
             Button button = go.GetComponent<Button>();
             if (button)
@@ -220,6 +230,16 @@ namespace Example
             if (camera && camera == Camera.main)
             {
                 text.Append(" background ").Append(camera.backgroundColor);
+            }
+            Rigidbody body = go.GetComponent<Rigidbody>();
+            if (body && body.velocity != Vector3.zero)
+            {
+                Vector3 v = body.velocity;
+                text.Append(string.Format(CultureInfo.InvariantCulture, " velocity ({0:0.##}, {1:0.##}, {2:0.##})", v.x, v.y, v.z));
+            }
+            if (go.tag != "Untagged")
+            {
+                text.Append(" tag ").Append(go.tag);
             }
             text.Append('\n');
             for (int i = 0; i < go.transform.childCount; i++)

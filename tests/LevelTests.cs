@@ -51,20 +51,19 @@ public class LevelTests
     public void L2_ThePlayerRunsJumpsOnceAndIsStoppedByAWall()
     {
         Play play = new Play().Level();
-        play.Do("keydown A; wait 0.3; keyup A");
-        Assert.InRange(Play.X("Player"), -3.5f, -2.5f);
-        Engine.TurnedOnLightbulb("GREEN");
-        play.Do("keydown D; wait 1; keyup D; wait 0.1");
-        Assert.InRange(Play.X("Player"), 1.3f, 1.6f);
-        play.Do("press Move Left; wait 0.1");
-        Assert.Equal("Left Pressed", Play.Get<Image>("Move Left").sprite.name);
-        Assert.InRange(Play.X("Player"), 0, 1.1f);
-        play.Do("release Move Left; keydown Space; wait 0.02");
-        Assert.Equal("Left", Play.Get<Image>("Move Left").sprite.name);
-        Rigidbody body = Play.Get<Rigidbody>("Player");
-        Assert.Equal(10, body.velocity.y);
+        play.Do("keydown D; wait 0.45; keyup D");
+        Assert.Equal("PURPLE", Engine.currentColorName);
+        Assert.Equal(4.33f, Play.X("Player"), 2);
+        play.Do("keydown A; wait 0.3; keyup A; wait 0.1");
+        Assert.Equal(4.33f, Play.X("Player"), 2);
+        play.Do("press Move Right; wait 0.1");
+        Assert.Equal("Right Pressed", Play.Get<Image>("Move Right").sprite.name);
+        Assert.InRange(Play.X("Player"), 5.2f, 5.5f);
+        play.Do("release Move Right; keydown Space; wait 0.02");
+        Assert.Equal("Right", Play.Get<Image>("Move Right").sprite.name);
+        Assert.Contains(" velocity (0, 10, 0) tag Player", play.Do("show Player"));
         play.Do("keyup Space; wait 0.1; click Jump");
-        Assert.True(body.velocity.y < 9.9f);
+        Assert.True(Play.Get<Rigidbody>("Player").velocity.y < 9.9f);
     }
 
     [Fact]
@@ -239,7 +238,10 @@ public class LevelTests
         float bouncer = Play.Get("Bouncer").transform.position.y;
         Quaternion prism = Play.Get("Prism 1").transform.rotation;
         Vector2 hazard = Play.Get<Renderer>("Static").material.mainTextureOffset;
+        string door = play.Do("show Start Door");
         play.Do("wait 0.5");
+        Assert.NotEqual(door, play.Do("show Start Door"));
+        Assert.Contains(" rotation (0, 0, ", play.Do("show Windmill"));
         Assert.Equal(cart - 1.5f, Play.X("Cart"), 2);
         Assert.True(Play.Get("Bouncer").transform.position.y > bouncer);
         Assert.NotEqual(prism, Play.Get("Prism 1").transform.rotation);
@@ -263,8 +265,8 @@ public class LevelTests
         Assert.DoesNotContain("Land Sound", play.Do("show Crate"));
         play.Do("wait 3.2");
         Assert.Contains("Land Sound", play.Do("show Crate"));
-        Assert.Equal("Untagged", Play.Get("Cart").tag);
-        Assert.Equal("Moveable", Play.Get("Crate").tag);
+        Assert.DoesNotContain(" tag", play.Do("show Cart"));
+        Assert.Contains("Crate (30, 1) draws Cyan tag Moveable", play.Do("show Crate"));
     }
 
     [Fact]
