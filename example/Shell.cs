@@ -209,11 +209,11 @@ namespace Example
             Renderer renderer = go.GetComponent<Renderer>();
             if (renderer && renderer.enabled)
             {
-                text.Append(" draws ").Append(renderer.sharedMaterial ? renderer.sharedMaterial.name : "nothing");
-                Vector2 offset = renderer.sharedMaterial ? renderer.sharedMaterial.mainTextureOffset : Vector2.zero;
-                if (offset.x != 0 || offset.y != 0)
+                Material shared = renderer.sharedMaterial;
+                text.Append(" draws ").Append(shared ? shared.name : "nothing");
+                if (shared && (shared.mainTextureOffset.x != 0 || shared.mainTextureOffset.y != 0))
                 {
-                    text.Append(string.Format(CultureInfo.InvariantCulture, " offset ({0:0.##}, {1:0.##})", offset.x, offset.y));
+                    text.Append(" offset ").Append(shared.mainTextureOffset);
                 }
             }
             Button button = go.GetComponent<Button>();
@@ -234,8 +234,7 @@ namespace Example
             Rigidbody body = go.GetComponent<Rigidbody>();
             if (body && body.velocity != Vector3.zero)
             {
-                Vector3 v = body.velocity;
-                text.Append(string.Format(CultureInfo.InvariantCulture, " velocity ({0:0.##}, {1:0.##}, {2:0.##})", v.x, v.y, v.z));
+                text.Append(" velocity ").Append(body.velocity);
             }
             if (go.tag != "Untagged")
             {
