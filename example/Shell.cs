@@ -65,6 +65,11 @@ namespace Example
                 case "touch":
                     return Touch(words);
                 case "ad":
+                    if (rest == "none" || rest == "ready")
+                    {
+                        Advertisement.SetReady(rest == "ready");
+                        return "";
+                    }
                     if (!Advertisement.isShowing)
                     {
                         return "no ad is on show\n";

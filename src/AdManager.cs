@@ -38,14 +38,11 @@ public class AdManager : MonoBehaviour
         // false.
         options.resultCallback = AdCallbackHandler;
 
-        //Check if the ad is playing
-        info.watchingAd = true;
-
         //Show if any ready
         if (Advertisement.IsReady("rewardedVideo"))
         {
-            // If no ad is ready, watchingAd stays true, so AdOver keeps waiting until a later ad
-            // finishes or fails.
+            //Check if the ad is playing
+            info.watchingAd = true;
             Advertisement.Show("rewardedVideo", options);
 
         }
@@ -53,8 +50,7 @@ public class AdManager : MonoBehaviour
 
     void AdCallbackHandler(ShowResult result)
     {
-        // Skipped is not handled, so after a skip watchingAd stays true and the lives are not
-        // refilled.
+        // Only a finished ad refills the lives.
         switch(result)
         {
             case ShowResult.Finished:
@@ -67,6 +63,7 @@ public class AdManager : MonoBehaviour
                 PlayerPrefs.SetInt("Lives", info.lives);
                 break;
 
+            case ShowResult.Skipped:
             case ShowResult.Failed:
                 info.watchingAd = false;
                 break;

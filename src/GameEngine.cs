@@ -671,7 +671,8 @@ public class GameEngine : MonoBehaviour
         if(restartingLevel)
         {
             Time.timeScale = 1;
-            // This reload does not spend a life, because the lives were just refilled.
+            // This reload does not spend a life; a finished ad has just refilled the lives, and a
+            // skipped or failed one leaves them as they were.
             SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
         }
     }

@@ -165,7 +165,7 @@ public class Menu : MonoBehaviour {
 		}
 
 		levels.transform.position = levelsPos.transform.position;
-		cameraPos = cameraMenuPos;
+		cameraPos = info.playing ? cameraLevelPos : cameraMenuPos;
 		
 		// Child 0 of levelList is skipped, so level i maps to child i; levels past currentLevel
 		// are locked and show no number or stars.

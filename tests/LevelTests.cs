@@ -208,6 +208,8 @@ public class LevelTests
         play.Do("click Pause; click Map; wait 0.1");
         Assert.Equal(9, Play.Info.lives);
         Assert.Equal((0, 0f), (SceneManager.GetActiveScene().buildIndex, Play.X("Level Map")));
+        play.Do("wait 5");
+        Assert.True(Play.X("Camera Rig") > 1079);
         play.Do("click Level 1; click Start; wait 2; keydown D; wait 9; keyup D; click Next; wait 0.1");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Assert.True(Play.Get<Button>("Level 2").interactable);

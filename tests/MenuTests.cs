@@ -114,10 +114,13 @@ public class MenuTests
         Play play = new Play(("Lives", 0));
         play.Do("wait 3.1; click Play; wait 2; click Level 1; click Watch Ad; ad skipped; wait 0.1");
         Assert.Equal(0, Play.Info.lives);
-        Assert.True(Play.Get("Ad Window"));
-        play.Do("click No Thanks; click Level 1; click Watch Ad; ad failed; wait 0.1");
+        Assert.Null(Play.Get("Ad Window"));
+        play.Do("click Level 1; click Watch Ad; ad failed; wait 0.1");
         Assert.Equal(0, Play.Info.lives);
         Assert.Null(Play.Get("Ad Window"));
+        play.Do("ad none; click Level 1; click Watch Ad; wait 0.1");
+        Assert.Null(Play.Get("Ad Window"));
+        play.Do("ad ready");
         play.Do("click Level 1; click Watch Ad; wait 1");
         Assert.True(Play.Get("Ad Window"));
         play.Do("ad finished; wait 0.1");

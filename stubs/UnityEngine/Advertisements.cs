@@ -1,5 +1,5 @@
 // Stand-in for the rewarded-ad service. It shows no ad and never makes an outcome up: an ad stays
-// open until the host gives the viewer's outcome.
+// open until the host gives the viewer's outcome, and one is ready unless the host says none is.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -19,6 +19,7 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         static bool initialized;
+        static bool noAd;
         static ShowOptions open;
 
         public static bool isShowing { get { return open != null; } }
@@ -30,7 +31,13 @@ namespace UnityEngine.Advertisements
 
         public static bool IsReady(string placementId)
         {
-            return initialized;
+            return initialized && !noAd;
+        }
+
+        // The host says whether the service has an ad to show, as one without a network has none.
+        public static void SetReady(bool ready)
+        {
+            noAd = !ready;
         }
 
         public static void Show(string placementId, ShowOptions showOptions)
@@ -52,6 +59,7 @@ namespace UnityEngine.Advertisements
         internal static void Reset()
         {
             initialized = false;
+            noAd = false;
             open = null;
         }
     }
