@@ -12,7 +12,7 @@ public class EndlessTests
     }
 
     [Fact]
-    public void E1_RoomsChainByEndColourEvery7Point5SecondsUntilAColourNamesNoPool()
+    public void RoomsChainByEndColourEvery7Point5SecondsUntilAColourNamesNoPool()
     {
         Play play = new Play();
         play.Do("wait 3.1; click Play; wait 2; click Endless");

@@ -15,7 +15,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void M5_StartLoadsTheLevelAfterAShortDelayWithLevelGravity()
+    public void StartLoadsTheLevelAfterAShortDelayWithLevelGravity()
     {
         Play play = new Play();
         play.Do("wait 3.1; click Play; wait 2; click Level 1; click Start; wait 0.3");
@@ -26,7 +26,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L1_TheLevelStartsInTheBulbsColourAndTheDoorLetsThePlayerIn()
+    public void TheLevelStartsInTheBulbsColourAndTheDoorLetsThePlayerIn()
     {
         Play play = new Play(("Selected Character", 2), ("Selected Trail", 3), ("Lives", 7));
         play.Do("wait 3.1; click Play; wait 2; click Level 1; click Start; wait 1.7");
@@ -48,7 +48,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L2_ThePlayerRunsJumpsOnceAndIsStoppedByAWall()
+    public void ThePlayerRunsJumpsOnceAndIsStoppedByAWall()
     {
         Play play = new Play().Level();
         play.Do("keydown D; wait 0.45; keyup D");
@@ -67,7 +67,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L2_ThePlayerPushesACrateAndRidesThePlatformItStandsOn()
+    public void ThePlayerPushesACrateAndRidesThePlatformItStandsOn()
     {
         Play play = new Play().Level();
         play.Do("keydown D; wait 2.9");
@@ -82,7 +82,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L3_TouchingABulbTogglesItAndTheEightMixesRecolourTheScene()
+    public void TouchingABulbTogglesItAndTheEightMixesRecolourTheScene()
     {
         Play play = new Play().Level();
         play.Do("keydown D; wait 0.6; keyup D");
@@ -103,7 +103,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L4_APrismIsCollectedBankedUpTo999AndGone()
+    public void APrismIsCollectedBankedUpTo999AndGone()
     {
         Play play = new Play(("Prisms", 998)).Level();
         play.Do("keydown D; wait 0.9");
@@ -115,7 +115,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L5_TheHazardEndsTheRunUnlessTheShieldProtects()
+    public void TheHazardEndsTheRunUnlessTheShieldProtects()
     {
         Play play = new Play().Level();
         GameObject player = Play.Get("Player");
@@ -135,7 +135,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L6_TheExitScoresSavesAndShowsTheWin()
+    public void TheExitScoresSavesAndShowsTheWin()
     {
         Play play = new Play().Level();
         play.Do("keydown D; wait 9");
@@ -161,7 +161,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L7_TheTimerCountsTenthsAndPauseFreezesIt()
+    public void TheTimerCountsTenthsAndPauseFreezesIt()
     {
         Play play = new Play().Level();
         Assert.Equal("1.7s", Play.Get<Text>("Timer Text").text);
@@ -181,7 +181,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L8_RestartCostsALifeOrOffersAnAdThatRestartsWithFullLives()
+    public void RestartCostsALifeOrOffersAnAdThatRestartsWithFullLives()
     {
         Play play = new Play(("Lives", 1)).Level();
         GameEngine first = Engine;
@@ -202,7 +202,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L9_NextAndMenuGoBackAndTheMapCostsALife()
+    public void NextAndMenuGoBackAndTheMapCostsALife()
     {
         Play play = new Play().Level();
         play.Do("click Pause; click Map; wait 0.1");
@@ -219,7 +219,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L10_TheRestartTooltipShowsAndBobsAfterTheZonesDelay()
+    public void TheRestartTooltipShowsAndBobsAfterTheZonesDelay()
     {
         Play play = new Play().Level();
         play.Do("wait 9.5");
@@ -232,7 +232,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L11_PlatformBeltBounceSpinsOffsetsAndTheCameraMoveAsScripted()
+    public void PlatformBeltBounceSpinsOffsetsAndTheCameraMoveAsScripted()
     {
         Play play = new Play().Level();
         Assert.Equal(58, Play.X("Lift"));
@@ -261,7 +261,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L12_CrateLandingSoundsUntagZoneAndIgnoredPairs()
+    public void CrateLandingSoundsUntagZoneAndIgnoredPairs()
     {
         Play play = new Play().Level();
         Assert.DoesNotContain("Land Sound", play.Do("show Crate"));
@@ -272,7 +272,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void L13_TheJoystickFollowsOnePointer()
+    public void TheJoystickFollowsOnePointer()
     {
         Play play = new Play().Level();
         play.Do("touch down 500 700");

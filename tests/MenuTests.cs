@@ -11,7 +11,7 @@ public class MenuTests
     static Image Stars(string level) { return Play.Get(level).transform.Find("Stars").GetComponent<Image>(); }
 
     [Fact]
-    public void M1_TheSplashLogoShowsForThreeSecondsOnceThenTheScreenFades()
+    public void TheSplashLogoShowsForThreeSecondsOnceThenTheScreenFades()
     {
         Play play = new Play();
         play.Do("wait 2.9");
@@ -26,7 +26,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M2_PlaySlidesTheMenuOffThenTheMapInAndBackReversesIt()
+    public void PlaySlidesTheMenuOffThenTheMapInAndBackReversesIt()
     {
         Play play = new Play();
         play.Do("wait 3.1; click Play; wait 0.9");
@@ -44,7 +44,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M3_TheMapShowsSavedProgressWorldsAndScrollsToTheLastLevel()
+    public void TheMapShowsSavedProgressWorldsAndScrollsToTheLastLevel()
     {
         Play play = new Play(("Current Level", 3), ("Level 1", 3), ("Level 2", 1), ("Total Stars", 30));
         Assert.True(Play.Get<Button>("Level 3").interactable);
@@ -60,7 +60,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M4_ALevelButtonOpensItsWindowOrTheAdOfferWithoutLives()
+    public void ALevelButtonOpensItsWindowOrTheAdOfferWithoutLives()
     {
         Play play = new Play(("Current Level", 2), ("Level 1", 2), ("Level Prisms 1", 2), ("Level Max Prisms 1", 3));
         PlayerPrefs.SetFloat("Level Time 1", 8.5f);
@@ -85,7 +85,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M6_TheShopSellsForPrismsOrStarsAndSelectsWhatIsOwned()
+    public void TheShopSellsForPrismsOrStarsAndSelectsWhatIsOwned()
     {
         Play play = new Play(("Prisms", 60), ("Total Stars", 10));
         play.Do("wait 3.1; click Shop");
@@ -109,7 +109,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M7_OnlyAFinishedAdRefillsLives()
+    public void OnlyAFinishedAdRefillsLives()
     {
         Play play = new Play(("Lives", 0));
         play.Do("wait 3.1; click Play; wait 2; click Level 1; click Watch Ad; ad skipped; wait 0.1");
@@ -129,7 +129,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void M8_QuitEndsTheProgram()
+    public void QuitEndsTheProgram()
     {
         Play play = new Play();
         play.Do("wait 3.1; click Quit; wait 1");
@@ -147,7 +147,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void S1_ProgressWrittenInOneRunIsThereInTheNext()
+    public void ProgressWrittenInOneRunIsThereInTheNext()
     {
         string prefs = Path.GetTempFileName();
         File.WriteAllText(prefs, "int\tPrisms\t70\n");
