@@ -29,7 +29,7 @@ public class ConveyerBelt : MonoBehaviour
         else
         {
             // In vertical mode x is kept, so only y and z close in on the end point.
-            dist = Vector3.Distance(transform.position, new Vector3(transform.position.x, endPoint.transform.position.y, endPoint.position.z));
+            dist = Vector3.Distance(transform.position, new Vector3(transform.position.x, endPoint.position.y, endPoint.position.z));
         }
 
         //If we are not where we are supposed to be then move towards, this creates a nice looping effect
@@ -43,7 +43,7 @@ public class ConveyerBelt : MonoBehaviour
             else
             {
                 //As you can tell there is a few changes in what we say is our x and y pos
-                transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x, endPoint.transform.position.y, endPoint.position.z), moveSpeed * Time.deltaTime);
+                transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x, endPoint.position.y, endPoint.position.z), moveSpeed * Time.deltaTime);
             }
         }
         else
@@ -58,7 +58,7 @@ public class ConveyerBelt : MonoBehaviour
             
             else
             {
-                transform.position = new Vector3(transform.position.x, startPoint.transform.position.y, startPoint.position.z);
+                transform.position = new Vector3(transform.position.x, startPoint.position.y, startPoint.position.z);
             }
             
         }

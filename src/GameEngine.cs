@@ -174,12 +174,12 @@ public class GameEngine : MonoBehaviour
 
         switches = GameObject.FindGameObjectsWithTag("Switch");
 
-        pauseMenu = GameObject.Find("Pause Menu").gameObject;
+        pauseMenu = GameObject.Find("Pause Menu");
         pauseMenu.SetActive(false);
 
         FadeOver();
 
-        theCamera = Camera.main.GetComponent<Camera>();
+        theCamera = Camera.main;
 
         //Determine from bulbs our current gameColor + how they are rendered in the game
         if(blueBulb && !redBulb && !greenBulb)

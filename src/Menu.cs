@@ -194,7 +194,7 @@ public class Menu : MonoBehaviour {
         // button at local x 900 on a 1080-wide screen gives theX 360 and the list moves to x -360.
         if (currentLevelTransform == null)
         {
-            currentLevelTransform = levelList.transform.GetChild(info.selectedLevel).transform;
+            currentLevelTransform = levelList.transform.GetChild(info.selectedLevel);
             theX = currentLevelTransform.localPosition.x - Screen.width / 2;
             theY = currentLevelTransform.localPosition.y - Screen.height / 2;
         }
