@@ -271,7 +271,7 @@ public class Menu : MonoBehaviour {
 		
 		ShopCost shopCost = go.GetComponent<ShopCost>();
 		int theCharacter = shopCost.theCharacter;
-		int levelStar = shopCost.starCost;
+		int starCost = shopCost.starCost;
 		bool isBuyable = shopCost.isBuyable;
 
         if (isBuyable) {
@@ -290,7 +290,7 @@ public class Menu : MonoBehaviour {
 				}
 			}
 		} else {
-			if (info.totalStars >= levelStar) {
+			if (info.totalStars >= starCost) {
 				info.EarnedCharacter (theCharacter);
 				for (int i = 0; i < characterUnlocks.Length; i++) {
 					if (i == theCharacter) {
@@ -311,18 +311,18 @@ public class Menu : MonoBehaviour {
 
         ShopCost shopCost = go.GetComponent<ShopCost>();
         // The trail index is carried in ShopCost.theCharacter.
-        int theCharacter = shopCost.theCharacter;
-        int levelStar = shopCost.starCost;
+        int theTrail = shopCost.theCharacter;
+        int starCost = shopCost.starCost;
         bool isBuyable = shopCost.isBuyable;
 
         if (isBuyable)
         {
             if (info.bankedPrisms >= info.trailCost)
             {
-                info.UnlockedTrail(theCharacter);
+                info.UnlockedTrail(theTrail);
                 for (int i = 0; i < trailUnlocks.Length; i++)
                 {
-                    if (i == theCharacter)
+                    if (i == theTrail)
                     {
                         trailUnlocks[i].GetComponent<Button>().enabled = false;
                         trails[i].SetActive(true);
@@ -335,12 +335,12 @@ public class Menu : MonoBehaviour {
         }
         else
         {
-            if (info.totalStars >= levelStar)
+            if (info.totalStars >= starCost)
             {
-                info.EarnedTrail(theCharacter);
+                info.EarnedTrail(theTrail);
                 for (int i = 0; i < trailUnlocks.Length; i++)
                 {
-                    if (i == theCharacter)
+                    if (i == theTrail)
                     {
                         trailUnlocks[i].GetComponent<Button>().enabled = false;
                         trails[i].SetActive(true);

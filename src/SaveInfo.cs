@@ -182,9 +182,9 @@ public class SaveInfo : MonoBehaviour {
         // adds 2 stars.
         if (PlayerPrefs.GetInt("Level " + selectedLevel) < stars) 
         {
-            int check = stars - PlayerPrefs.GetInt("Level " + selectedLevel);
+            int gainedStars = stars - PlayerPrefs.GetInt("Level " + selectedLevel);
             PlayerPrefs.SetInt("Level " + selectedLevel, stars);
-            totalStars += check;
+            totalStars += gainedStars;
             PlayerPrefs.SetInt("Total Stars", totalStars);
             PlayerPrefs.SetFloat("Level Time " + selectedLevel, time);
         }

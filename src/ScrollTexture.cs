@@ -20,10 +20,9 @@ public class ScrollTexture : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        float posLPos = posLRect.position.x;
 	    // Moves while this object is still right of posL; reaching or passing posL triggers the
 	    // reset.
-	    if (posLPos < posRect.position.x)
+	    if (posLRect.position.x < posRect.position.x)
         {
             transform.Translate(new Vector3(-scrollSpeed * Time.deltaTime, 0, 0));
         }
